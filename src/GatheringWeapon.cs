@@ -1,0 +1,6 @@
+[System.Serializable]
+public class GatheringWeapon
+{
+    public string weaponName;
+    public int weaponMultiplyer;
+}
