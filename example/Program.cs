@@ -30,11 +30,10 @@ static void Run(string line)
     int dot = words[0].IndexOf('.');
     string name = words[0][..dot], memberName = words[0][(dot + 1)..];
     GameObject gameObject = GameObject.Find(name);
-    Type staticType = typeof(GUIMaster).Assembly.GetTypes().FirstOrDefault(t => t.Name == name);
     object[] owners = gameObject != null ? gameObject.GetComponents<Component>() : new object[] { null };
     foreach (object owner in owners)
     {
-        MemberInfo member = (owner?.GetType() ?? staticType)?.GetMember(memberName, BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static).FirstOrDefault();
+        MemberInfo member = (owner?.GetType() ?? typeof(GUIMaster).Assembly.GetTypes().FirstOrDefault(t => t.Name == name))?.GetMember(memberName, BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static).FirstOrDefault();
         if (member is MethodInfo method)
         {
             object[] args = method.GetParameters().Select((p, i) => i == 0 && value != null ? Parse(value, p.ParameterType) : p.DefaultValue).ToArray();
@@ -59,10 +58,13 @@ static void Access(object owner, MemberInfo member, string value)
     FieldInfo shown = current is Component control
         ? new[] { "text", "isOn", "value", "fillAmount" }.Select(n => control.GetType().GetField(n)).FirstOrDefault(f => f != null)
         : null;
-    if (current is GameObject gameObject && value != null)
-        gameObject.SetActive(bool.Parse(value));
-    else if (current is GameObject shownObject)
-        Console.WriteLine(shownObject.activeSelf);
+    if (current is GameObject gameObject)
+    {
+        if (value == null)
+            Console.WriteLine(gameObject.activeSelf);
+        else
+            gameObject.SetActive(bool.Parse(value));
+    }
     else if (shown != null)
         Access(current, shown, value);
     else if (value == null)
