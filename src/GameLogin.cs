@@ -178,6 +178,7 @@ public class GameLogin : MonoBehaviour
                         },
                         (updateUserTitleDisplayNameError) =>
                         {
+                            registerErrorText.text = updateUserTitleDisplayNameError.ErrorMessage;
                         });
                 },
                 (registerError) =>
@@ -201,6 +202,10 @@ public class GameLogin : MonoBehaviour
                     else if (registerError.Error == PlayFabErrorCode.UsernameNotAvailable)
                     {
                         registerErrorText.text = userNameAlreadyExists;
+                    }
+                    else
+                    {
+                        registerErrorText.text = "Unknown Error.";
                     }
                 });
             }
@@ -231,6 +236,7 @@ public class GameLogin : MonoBehaviour
             (error) =>
             {
                 print(error.ErrorMessage);
+                loginErrorText.text = error.ErrorMessage;
             });
     }
 
