@@ -55,9 +55,9 @@ public class GameLogin : MonoBehaviour
     {
         PlayFabSettings.TitleId = titleId;
 
-        bool rememberMaybe = ObscuredPrefs.HasKey("AutoLogin") && ObscuredPrefs.GetInt("AutoLogin", 0) == 1;
+        bool rememberMe = ObscuredPrefs.HasKey("AutoLogin") && ObscuredPrefs.GetInt("AutoLogin", 0) == 1;
 
-        if (rememberMaybe)
+        if (rememberMe)
         {
             if (ObscuredPrefs.HasKey("Username"))
                 loginUserNameInputTextField.text = ObscuredPrefs.GetString("Username");
