@@ -58,19 +58,19 @@ public class GUIMaster : MonoBehaviour
         yield return new WaitForSeconds(0.1f);
 
         if (ObscuredPrefs.HasKey("BloomEnabled"))
-            bloomEffectsToggle.isOn = ObscuredPrefs.GetInt("BloomEnabled") == 1 ? true : false;
+            bloomEffectsToggle.isOn = ObscuredPrefs.GetInt("BloomEnabled") == 1;
 
         if (ObscuredPrefs.HasKey("ColorEnabled"))
-            colorEffectsToggle.isOn = ObscuredPrefs.GetInt("ColorEnabled") == 1 ? true : false;
+            colorEffectsToggle.isOn = ObscuredPrefs.GetInt("ColorEnabled") == 1;
 
         if (ObscuredPrefs.HasKey("HalfResEnabled"))
-            halfScreenToggle.isOn = ObscuredPrefs.GetInt("HalfResEnabled") == 1 ? true : false;
+            halfScreenToggle.isOn = ObscuredPrefs.GetInt("HalfResEnabled") == 1;
 
         if (ObscuredPrefs.HasKey("FogEnabled"))
-            fogToggle.isOn = ObscuredPrefs.GetInt("FogEnabled") == 1 ? true : false;
+            fogToggle.isOn = ObscuredPrefs.GetInt("FogEnabled") == 1;
 
         if (ObscuredPrefs.HasKey("GrassEnabled"))
-            grassToggle.isOn = ObscuredPrefs.GetInt("GrassEnabled") == 1 ? true : false;
+            grassToggle.isOn = ObscuredPrefs.GetInt("GrassEnabled") == 1;
 
         if (ObscuredPrefs.HasKey("QualityLevel"))
             qualityLevelSlider.value = ObscuredPrefs.GetInt("QualityLevel");
@@ -94,7 +94,7 @@ public class GUIMaster : MonoBehaviour
 
     public void ShowGatherUI(string itemName, int itemCount, float destroyTime)
     {
-        RectTransform gatheringUIClone = Instantiate(gatheringUIPrefab, gatheringUIContent, true) as RectTransform;
+        RectTransform gatheringUIClone = Instantiate(gatheringUIPrefab, gatheringUIContent, true);
 
         gatheringUIClone.transform.localScale = Vector3.one;
 
